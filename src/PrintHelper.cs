@@ -84,6 +84,9 @@ public class PrintHelper
             // 425.
             float shipToX = leftMargin + billToWidth + 20;
 
+            var billTo = order.Customer?.Addresses.FirstOrDefault(x => x.AddressId == order.billingid);
+            var shipTo = order.Customer?.Addresses.FirstOrDefault(x => x.AddressId == order.shipid);
+
             // Bill To
             e.Graphics.DrawString("Bill To:", boldFont, Brushes.Black, leftMargin, yPos);
             yPos += lineHeight;
@@ -91,13 +94,13 @@ public class PrintHelper
             e.Graphics.DrawString(order.Customer?.CompanyName, font, Brushes.Black, leftMargin, yPos);
             yPos += lineHeight;
 
-            e.Graphics.DrawString("order.Customer?.Address1", font, Brushes.Black, leftMargin, yPos);
+            e.Graphics.DrawString(billTo?.Address1, font, Brushes.Black, leftMargin, yPos);
             yPos += lineHeight;
 
-            e.Graphics.DrawString("order.Customer?.Address2", font, Brushes.Black, leftMargin, yPos);
+            e.Graphics.DrawString(billTo?.Address2, font, Brushes.Black, leftMargin, yPos);
             yPos += lineHeight;
 
-            e.Graphics.DrawString("order.Customer?.City, order.Customer?.State order.Customer?.ZipCode", font, Brushes.Black, leftMargin, yPos);
+            e.Graphics.DrawString($"{billTo?.City}, {billTo?.State} {billTo?.Zipcode}", font, Brushes.Black, leftMargin, yPos);
 
             // Ship To
             float shipY = yPos - lineHeight * 4;
@@ -106,16 +109,16 @@ public class PrintHelper
             e.Graphics.DrawString("Ship To:", boldFont, Brushes.Black, shipToX, shipY);
             shipY += lineHeight;
 
-            e.Graphics.DrawString("order.ShipTo?.CompanyName ?? order.Customer?.CompanyName", font, Brushes.Black, shipToX, shipY);
+            e.Graphics.DrawString(order.Customer?.CompanyName, font, Brushes.Black, shipToX, shipY);
             shipY += lineHeight;
 
-            e.Graphics.DrawString($"order.ShipTo?.Address1 ?? order.Customer?.Address1", font, Brushes.Black, shipToX, shipY);
+            e.Graphics.DrawString(shipTo?.Address1 ?? billTo?.Address1, font, Brushes.Black, shipToX, shipY);
             shipY += lineHeight;
 
-            e.Graphics.DrawString($"order.ShipTo?.Address2 ?? order.Customer?.Address2", font, Brushes.Black, shipToX, shipY);
+            e.Graphics.DrawString(shipTo?.Address2 ?? billTo?.Address2, font, Brushes.Black, shipToX, shipY);
             shipY += lineHeight;
 
-            e.Graphics.DrawString($"order.ShipTo?.City ?? order.Customer?.City, order.ShipTo?.State ?? order.Customer?.State order.ShipTo?.ZipCode ?? order.Customer?.ZipCode", font, Brushes.Black, shipToX, shipY);
+            e.Graphics.DrawString($"{shipTo?.City ?? billTo?.City}, {shipTo?.State ?? billTo?.State} {shipTo?.Zipcode ?? billTo?.Zipcode}", font, Brushes.Black, shipToX, shipY);
 
 
             // yPos is still on the last Bill To row, so two lines clear both address blocks.

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using MobileAppManager.Helper;
 using MobileAppManager.Models;
 using Newtonsoft.Json;
-using PdfiumViewer;
 using SimpleHttp;
 
 namespace MobileAppManager
@@ -261,7 +260,7 @@ namespace MobileAppManager
 
                 selectedProductId = attribs.Count() == 1 ? attribs.Select(x => x.ProductAttrbId).FirstOrDefault() : default(int?);
 
-                var items = attribs.GroupBy(x => x.Product)
+                var items = attribs.AsEnumerable().GroupBy(x => x.Product)
                     .Select(x => new
                     {
                         x.Key.ProductId,

@@ -1,6 +1,5 @@
 using MobileAppManager.Models;
 using Newtonsoft.Json;
-using SimpleHTTP;
 
 namespace MobileAppManager
 {

@@ -1,6 +1,5 @@
 namespace MobileAppManager.Models
 {
-    using GlobalModel;
     using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;
