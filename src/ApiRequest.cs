@@ -49,7 +49,7 @@ namespace MobileAppManager
             // Only POST writes a body. GET calls pass null data and send none.
             if (method == "POST")
             {
-                byte[] sendData = Encoding.ASCII.GetBytes(JsonConvert.SerializeObject(reqdata));
+                byte[] sendData = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reqdata));
                 // ContentLength must equal the number of bytes written below.
                 webreq.ContentLength = sendData.Length;
                 Stream postStream = await webreq.GetRequestStreamAsync();
@@ -67,22 +67,22 @@ namespace MobileAppManager
             var req = await BasicRequest(requrl, null, "GET");
 
             // Non-success HTTP statuses throw WebException here instead of returning a result.
-            var resp = await req.GetResponseAsync();
-
-            StreamReader reader = new StreamReader(((HttpWebResponse)resp).GetResponseStream());
-
-            return (APIResult)JsonConvert.DeserializeObject(reader.ReadToEnd(), typeof(APIResult));
+            using (var resp = await req.GetResponseAsync())
+            using (StreamReader reader = new StreamReader(((HttpWebResponse)resp).GetResponseStream()))
+            {
+                return (APIResult)JsonConvert.DeserializeObject(reader.ReadToEnd(), typeof(APIResult));
+            }
         }
 
         public async static Task<APIResult> PostData(string requrl, object data = null)
         {
             var req = await BasicRequest(requrl, data);
 
-            var resp = await req.GetResponseAsync();
-
-            StreamReader reader = new StreamReader(((HttpWebResponse)resp).GetResponseStream());
-            
-            return (APIResult)JsonConvert.DeserializeObject(reader.ReadToEnd(), typeof(APIResult));
+            using (var resp = await req.GetResponseAsync())
+            using (StreamReader reader = new StreamReader(((HttpWebResponse)resp).GetResponseStream()))
+            {
+                return (APIResult)JsonConvert.DeserializeObject(reader.ReadToEnd(), typeof(APIResult));
+            }
         }
 
         public async static Task<APIResult> GetConfig(string configName)

@@ -95,7 +95,7 @@ namespace MobileAppManager
                 var bycode = search == null && (!string.IsNullOrEmpty(idvalue1) && idvalue1.IndexOf("?") < 0);
                 if (bycode)
                 {
-                    mergedids = new int[] { db.Customers.Where(x => x.Code == idvalue1).Select(x => x.CustomerId).FirstOrDefault() };
+                    mergedids = db.Customers.Where(x => x.Code == idvalue1).Select(x => x.CustomerId).Take(1).ToArray();
                 }
                 else
                 {
@@ -283,9 +283,9 @@ namespace MobileAppManager
                             s.Barcode,
                             s.ImageUrl                            
                         })
-                    })                    .Take(50).ToArray();
+                    })                    .ToArray();
 
-                jsonData.data = new { selecteditemid = selectedProductId, items = items};
+                jsonData.data = new { selecteditemid = selectedProductId, items = items.Take(50)};
                 jsonData.addmsg = items.Length == 0 ? "No product found" : $"Total {items.Length} product{(items.Length > 1 ? "s" : "")} found. {(items.Length > 50 ? "Only 50 displays" : "")}";
                 res.AsText(JsonConvert.SerializeObject(jsonData), "application/json");
             }, "GET");
@@ -316,7 +316,7 @@ namespace MobileAppManager
                     {
                         ApiOrder addorder = (ApiOrder)JsonConvert.DeserializeObject(jsonString, typeof(ApiOrder));
                         addorder.CustomerId = addorder.Customer.CustomerId;
-                        addorder.ponumber = GlobalModel.ApplicationConfig.selectedfield.FieldValue + "-" + DateTime.Now.ToString("MMddhhmmss");
+                        addorder.ponumber = GlobalModel.ApplicationConfig.selectedfield.FieldValue + "-" + DateTime.Now.ToString("MMddHHmmss");
                         addorder.cartdata = JsonConvert.SerializeObject(addorder.cart);
 
                         var addorder1 = new ApiOrder()

@@ -29,11 +29,11 @@ namespace MobileAppManager.Tests
         public async Task PostedConfigComesBackAndUnknownPathIsNotFound()
         {
             Settings("testpass");
-            await ApiRequest.PostData("config/SALE", new { FieldValue = "SHOW" });
+            await ApiRequest.PostData("config/SALE", new { FieldValue = "Café" });
 
             var result = await ApiRequest.GetConfig("SALE");
             Assert.Equal(200, result.Code);
-            Assert.Equal("SHOW", (string)((JObject)result.Data)["FieldValue"]);
+            Assert.Equal("Café", (string)((JObject)result.Data)["FieldValue"]);
 
             var error = await Assert.ThrowsAsync<WebException>(() => ApiRequest.GetData("config/NEVER"));
             Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)error.Response).StatusCode);

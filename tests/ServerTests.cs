@@ -51,6 +51,10 @@ namespace MobileAppManager.Tests
             Assert.Equal("Acme Traders", (string)customer["CompanyName"]);
             Assert.Equal(new[] { "12 Elm Road", "99 Dock Street" }, customer["addresses"].Select(x => (string)x["Address1"]).OrderBy(x => x));
             Assert.Equal("Ann Lee", (string)customer["contacts"][0]["Name"]);
+
+            var unknown = TestApp.Json("GET", "/api/customer/C999");
+            Assert.False((bool)unknown["success"]);
+            Assert.Equal("No customer found", (string)unknown["data"]);
         }
 
         [Fact]
