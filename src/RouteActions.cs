@@ -39,7 +39,7 @@ namespace MobileAppManager
                 {
                     success = true,
                     selectedfield = "",
-                    standerfields = new[] { GlobalModel.ApplicationConfig.selectedfield }.ToArray(),
+                    standerfields = new[] { GlobalModel.ApplicationConfig.selectedfield },
                     currentversion = "",
                     latestversion = ""
                 };
@@ -88,21 +88,20 @@ namespace MobileAppManager
                 };
                 var idvalue = props.ContainsKey("id") ? props["id"] : string.Empty;
                 var (path, query) = RouteHelper.ParsePathAndQuery(idvalue);
-                var idvalue1 = path;
                 query.TryGetValue("search", out search);
 
                 var mergedids = new int[0];
-                var bycode = search == null && (!string.IsNullOrEmpty(idvalue1) && idvalue1.IndexOf("?") < 0);
+                var bycode = search == null && (!string.IsNullOrEmpty(path) && path.IndexOf("?") < 0);
                 if (bycode)
                 {
-                    mergedids = db.Customers.Where(x => x.Code == idvalue1).Select(x => x.CustomerId).Take(1).ToArray();
+                    mergedids = db.Customers.Where(x => x.Code == path).Select(x => x.CustomerId).Take(1).ToArray();
                 }
                 else
                 {
                     var customerids = db.Customers.Where(x => x.CompanyName.Contains(search)).Select(x => x.CustomerId).ToArray() ?? new int[0];
                     var addressids = db.Addresses.Where(x => x.Address1.Contains(search) || x.Address2.Contains(search) || x.ContactName.Contains(search) || x.ContactPhone.Contains(search) || x.Zipcode.Contains(search)).Select(x => x.CustomerId).ToArray() ?? new int[0];
                     var contactsid = db.Contacts.Where(x => x.Name.Contains(search) || x.Phone.Contains(search) || x.Email.Contains(search)).Select(x => x.CustomerId).ToArray() ?? new int[0];
-                    mergedids = customerids.Concat(addressids).Concat(contactsid).ToArray().Distinct().ToArray();
+                    mergedids = customerids.Concat(addressids).Concat(contactsid).Distinct().ToArray();
                 }
 
 
@@ -230,9 +229,7 @@ namespace MobileAppManager
                     addmsg = ""
                 };
 
-                var attribs = db.ProductAttribs.Where(x => x.AttribLevel == 1).AsQueryable();                                
-                var cnt = attribs.Count();
-                var allvalues = attribs.ToArray();
+                var attribs = db.ProductAttribs.Where(x => x.AttribLevel == 1);                                
 
                 int? selectedProductId = default(int?);
 
@@ -319,7 +316,7 @@ namespace MobileAppManager
                         addorder.ponumber = GlobalModel.ApplicationConfig.selectedfield.FieldValue + "-" + DateTime.Now.ToString("MMddHHmmss");
                         addorder.cartdata = JsonConvert.SerializeObject(addorder.cart);
 
-                        var addorder1 = new ApiOrder()
+                        var neworder = new ApiOrder()
                         {
                             billingid = addorder.billingid,
                             cartdata = addorder.cartdata,
