@@ -332,13 +332,13 @@ namespace MobileAppManager
                             totalStyle = addorder.cart.Select(x => x.ItemCode).Distinct().Count()
                         };
 
-                        db.ApiOrders.Add(addorder1);
+                        db.ApiOrders.Add(neworder);
                         db.SaveChanges();
                         jsonData.success = true;
-                        jsonData.data = addorder1.ponumber;
+                        jsonData.data = neworder.ponumber;
 
                         //print
-                        PrintHelper.PrintPurchaseOrder(addorder1);
+                        PrintHelper.PrintPurchaseOrder(neworder);
                         //on main form
                         if (GlobalModel.MainFormInstance != null)
                         {
