@@ -68,7 +68,7 @@ namespace MobileAppManager
 
             // Non-success HTTP statuses throw WebException here instead of returning a result.
             using (var resp = await req.GetResponseAsync())
-            using (StreamReader reader = new StreamReader(((HttpWebResponse)resp).GetResponseStream()))
+            using (StreamReader reader = new StreamReader(resp.GetResponseStream()))
             {
                 return (APIResult)JsonConvert.DeserializeObject(reader.ReadToEnd(), typeof(APIResult));
             }
@@ -79,7 +79,7 @@ namespace MobileAppManager
             var req = await BasicRequest(requrl, data);
 
             using (var resp = await req.GetResponseAsync())
-            using (StreamReader reader = new StreamReader(((HttpWebResponse)resp).GetResponseStream()))
+            using (StreamReader reader = new StreamReader(resp.GetResponseStream()))
             {
                 return (APIResult)JsonConvert.DeserializeObject(reader.ReadToEnd(), typeof(APIResult));
             }
